@@ -1,3 +1,6 @@
+using Microsoft.EntityFrameworkCore;
+using GALREVAN.NotificationService.Entities;
+
 namespace GALREVAN.UserDeviceMngService.Business;
 
 public class UserDeviceEntity
@@ -11,4 +14,10 @@ public class UserDeviceEntity
 public interface IUserDeviceService
 {
     Task<List<UserDeviceEntity>> ListByOwnerAsync(Guid applicationId, Guid ownerId);
+}
+
+public class UserDeviceService(NotificationDbContext context) : IUserDeviceService
+{
+    public Task<List<UserDeviceEntity>> ListByOwnerAsync(Guid applicationId, Guid ownerId) =>
+        context.UserDevices.Where(x => x.ApplicationId == applicationId && x.OwnerId == ownerId).ToListAsync();
 }
