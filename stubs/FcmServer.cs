@@ -1,4 +1,4 @@
-// Stand-in for FCM's send endpoint: prints each request body on one line and answers 200.
+// Stands in for FCM's send endpoint: prints each request body and answers 200.
 using System.Net;
 
 var listener = new HttpListener();

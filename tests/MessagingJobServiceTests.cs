@@ -13,8 +13,8 @@ var context = new NotificationDbContext(new DbContextOptionsBuilder<Notification
 Guid app = Guid.NewGuid(), first = Guid.NewGuid(), second = Guid.NewGuid();
 NotificationEntity Notification(Guid owner, string title) => new() { ApplicationId = app, OwnerId = owner.ToString(), Title = title };
 UserDeviceEntity Device(Guid owner, string token) => new() { ApplicationId = app, OwnerId = owner, DeviceToken = token };
-context.Notifications.AddRange(Notification(first, "one"), Notification(first, "two"), Notification(second, "own title"), Notification(Guid.NewGuid(), "no device"));
-context.UserDevices.AddRange(Device(first, "token1"), Device(second, "token2"));
+context.AddRange(Notification(first, "one"), Notification(first, "two"), Notification(second, "own title"), Notification(Guid.NewGuid(), "no device"),
+    Device(first, "token1"), Device(second, "token2"));
 context.SaveChanges();
 
 var handler = new RecordingHandler();

@@ -1,7 +1,6 @@
 using Hangfire;
 using Hangfire.Client;
 using Hangfire.Common;
-using Hangfire.States;
 
 namespace GALREVAN.Framework.Hangfire;
 
@@ -19,7 +18,7 @@ public class DisableMultipleQueuedItemsFilter : JobFilterAttribute, IClientFilte
 {
     public void OnCreating(CreatingContext context)
     {
-        context.Canceled = context.Storage.GetMonitoringApi().EnqueuedJobs(context.Job.Queue ?? EnqueuedState.DefaultQueue, 0, int.MaxValue)
+        context.Canceled = context.Storage.GetMonitoringApi().EnqueuedJobs(context.Job.Queue ?? "default", 0, int.MaxValue)
             .Any(x => x.Value.Job?.Method == context.Job.Method && x.Value.Job.Args.SequenceEqual(context.Job.Args));
     }
 
