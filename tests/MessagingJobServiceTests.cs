@@ -1,7 +1,7 @@
 #:project ../src/NotificationService.csproj
 #:property PublishAot=false
+#:sdk Microsoft.NET.Sdk.Web
 using Microsoft.EntityFrameworkCore;
-using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging.Abstractions;
 using GALREVAN.NotificationMessaging.Business;
 using GALREVAN.NotificationService.Business;
@@ -11,9 +11,9 @@ using GALREVAN.UserDeviceMngService.Business;
 var configuration = new ConfigurationBuilder().AddJsonFile("appsettings.json").Build();
 var context = new NotificationDbContext(new DbContextOptionsBuilder<NotificationDbContext>().UseSqlite($"Data Source={Path.GetTempFileName()}").Options);
 Guid app = Guid.NewGuid(), first = Guid.NewGuid(), second = Guid.NewGuid();
-NotificationEntity Notification(Guid owner, string title) => new() { ApplicationId = app, OwnerId = owner.ToString(), Title = title };
+NotificationEntity Notification(object owner, string title) => new() { ApplicationId = app, OwnerId = owner.ToString(), Title = title };
 UserDeviceEntity Device(Guid owner, string token) => new() { ApplicationId = app, OwnerId = owner, DeviceToken = token };
-context.AddRange(Notification(first, "one"), Notification(first, "two"), Notification(second, "own title"), Notification(Guid.NewGuid(), "no device"),
+context.AddRange(Notification(first, "one"), Notification(first, "two"), Notification(second, "own title"), Notification(Guid.NewGuid(), "no device"), Notification("x", ""),
     Device(first, "token1"), Device(second, "token2"));
 context.SaveChanges();
 

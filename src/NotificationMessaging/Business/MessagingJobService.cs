@@ -90,6 +90,8 @@ public class MessagingJobService : IMessagingJobService
                 userNotifications.ForEach(x => x.IsSentToDevices = true);
                 await _notificationService.SaveAsync(applicationId, userNotifications);
             }
+            else
+                await _notificationService.SaveAsync(applicationId, notifications.Where(x => x.OwnerId == userId).Select(x => { x.IsSentToDevices = true; return x; }));
         }
     }
 

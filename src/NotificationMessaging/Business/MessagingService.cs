@@ -27,11 +27,8 @@ public interface IMessagingService
 
 public class MessagingService(HttpClient httpClient, IConfiguration configuration, IUserDeviceService userDeviceService) : IMessagingService
 {
-    public async Task SendMessageToUser(Guid applicationId, Guid userId, string title, string content)
-    {
-        var devices = await userDeviceService.ListByOwnerAsync(applicationId, userId);
-        await SendMessageToDevice(applicationId, devices.Select(x => x.DeviceToken), title, content);
-    }
+    public async Task SendMessageToUser(Guid applicationId, Guid userId, string title, string content) =>
+        await SendMessageToDevice(applicationId, (await userDeviceService.ListByOwnerAsync(applicationId, userId)).Select(x => x.DeviceToken), title, content);
 
     public Task SendMessageToDevice(Guid applicationId, string deviceToken, string title, string content) =>
         SendMessageToDevice(applicationId, [deviceToken], title, content);

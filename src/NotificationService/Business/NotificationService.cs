@@ -23,9 +23,9 @@ public class NotificationService(NotificationDbContext context) : INotificationS
         };
     }
 
-    public async Task SaveAsync(Guid applicationId, IEnumerable<NotificationEntity> notifications)
+    public Task SaveAsync(Guid applicationId, IEnumerable<NotificationEntity> notifications)
     {
-        context.Notifications.UpdateRange(notifications);
-        await context.SaveChangesAsync();
+        context.UpdateRange(notifications);
+        return context.SaveChangesAsync();
     }
 }
