@@ -54,7 +54,7 @@ public class MessagingJobService : IMessagingJobService
             IsSentToDevices = false
         };
 
-        Pagination<NotificationEntity> notificationPagin = await _notificationService.GetAllSync(applicationId, queryModel);
+        Pagination<NotificationEntity> notificationPagin = await _notificationService.GetAllAsync(applicationId, queryModel);
 
         if (notificationPagin.TotalRecords == 0)
             return;

@@ -7,13 +7,13 @@ namespace GALREVAN.NotificationService.Business;
 
 public interface INotificationService
 {
-    Task<Pagination<NotificationEntity>> GetAllSync(Guid applicationId, NotificationQueryModel queryModel);
+    Task<Pagination<NotificationEntity>> GetAllAsync(Guid applicationId, NotificationQueryModel queryModel);
     Task SaveAsync(Guid applicationId, IEnumerable<NotificationEntity> notifications);
 }
 
 public class NotificationService(NotificationDbContext context) : INotificationService
 {
-    public async Task<Pagination<NotificationEntity>> GetAllSync(Guid applicationId, NotificationQueryModel queryModel)
+    public async Task<Pagination<NotificationEntity>> GetAllAsync(Guid applicationId, NotificationQueryModel queryModel)
     {
         var query = context.Notifications.Where(x => x.ApplicationId == applicationId && x.IsRead == queryModel.IsRead && x.IsSentToDevices == queryModel.IsSentToDevices);
         return new Pagination<NotificationEntity>
