@@ -74,7 +74,6 @@ public class MessagingJobService : IMessagingJobService
                 var userNotifications = notifications.Where(x => x.OwnerId == userId);
                 if(userNotifications.Count()>=2)
                 {
-                    var notificaton = userNotifications.First();
                     await _messagingService.SendMessageToUser(applicationId, ownerId, $"Bạn có {userNotifications.Count()} tin nhắn",
                             $"Bạn có {userNotifications.Count()} tin nhắn.");
                 }
