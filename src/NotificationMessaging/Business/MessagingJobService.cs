@@ -79,9 +79,9 @@ public class MessagingJobService : IMessagingJobService
                 }
                 else
                 {
-                    var notificaton = userNotifications.First();
-                    await _messagingService.SendMessageToUser(applicationId, ownerId, notificaton.Title,
-                            notificaton.Message);
+                    var notification = userNotifications.First();
+                    await _messagingService.SendMessageToUser(applicationId, ownerId, notification.Title,
+                            notification.Message);
                 }
          
 
